@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System;
 using System.Linq;
@@ -13,6 +13,9 @@ using Microsoft.Win32;
 using RallaLin.Models;
 using RallaLin.ViewModels;
 using RallaLin.Views;
+
+// Burn's managed host creates the class that this attribute names.
+[assembly: BootstrapperApplication( typeof( RallaLin.SiBootstrapperApplication ) )]
 
 namespace RallaLin {
     public class SiBootstrapperApplication : BootstrapperApplication {

@@ -1,6 +1,6 @@
 using CodeMeter;
 using RallaLin.Enums;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace RallaLin.Models
 {

@@ -10,7 +10,7 @@ using Microsoft.Win32;
 using RallaLin;
 using System.Windows.Forms;
 using RallaLin.Enums;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 
 namespace RallaLin.ViewModels

@@ -48,7 +48,7 @@ namespace RallaLin.ViewModels
             // The settings model is registered here for the pages that resolve it later. SimpleIoc
             // throws if the same type is registered twice, so this constructor must run only once.
             GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.Register<AlsaDexSettingsModel>();
-            this.BootstrapperApplicationModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<SiBootstrapperApplicationModel>();
+            this.BootstrapperApplicationModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<SiBootstrapperApplicationModel>();
             // Reset the state so that the first press of Next on the license page starts a fresh
             // check rather than launching the license manager.
             this.BootstrapperApplicationModel.LicenseCheckState = LicenseCheckState.unkown;

@@ -27,7 +27,7 @@ namespace RallaLin.ViewModels
         {
             Messenger.Default.Register<NotificationMessage>(this, HandleMessage);
 
-            this.BootstrapperApplicationModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<SiBootstrapperApplicationModel>();
+            this.BootstrapperApplicationModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<SiBootstrapperApplicationModel>();
 
             this.StepText = VelveBexRes.CODEMETER_PROGRESS_VM_STEPTEXT;
 

@@ -4,7 +4,7 @@ namespace RallaLin.ViewModels
     using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
     using System.Windows.Input;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using RallaLin.ViewModels;
     using RallaLin.Models;
     using RallaLin.Resources;

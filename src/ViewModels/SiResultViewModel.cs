@@ -9,7 +9,7 @@ namespace RallaLin.ViewModels
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
     using RallaLin.Models;
     using RallaLin.Resources;

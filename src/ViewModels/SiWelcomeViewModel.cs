@@ -6,7 +6,7 @@ namespace RallaLin.ViewModels
     using System;
     using System.Windows;
     using System.Windows.Input;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using RallaLin.Enums;
     using RallaLin.ViewModels;
     using RallaLin.Models;
