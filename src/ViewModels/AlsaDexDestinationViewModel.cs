@@ -859,7 +859,7 @@ namespace RallaLin.ViewModels
                     {
                         if (invalidCounter < 1)
                         {
-                            CamArchiveFolderPath = Path.Combine(InstallDirectoryPath, @"CAMarchiv");
+                            CamArchiveFolderPath = Path.Combine(InstallDirectoryPath, @"CAMarchive");
                             BootstrapperApplicationModel.CamArchiveFolderPath = CamArchiveFolderPath;
                             BootstrapperApplicationModel.BootstrapperApplication.Engine.StringVariables["CamArchiveFolderPath"] = CamArchiveFolderPath;
                             ResetCamArchivePathVisibility = Visibility.Hidden;
@@ -1017,9 +1017,6 @@ namespace RallaLin.ViewModels
                 }
                 if (!string.IsNullOrEmpty(CamArchiveFolderPath))
                 {
-                    // The archive subfolder is named "CAMarchive" here and in
-                    // HandleResetInstallPathCommand, while HandleCheckboxCommand builds
-                    // "CAMarchiv".
                     CamArchiveFolderPath = Path.Combine(InstallDirectoryPath, @"CAMarchive");
                     BootstrapperApplicationModel.CamArchiveFolderPath = CamArchiveFolderPath;
                     BootstrapperApplicationModel.BootstrapperApplication.Engine.StringVariables["CamArchiveFolderPath"] = CamArchiveFolderPath;

@@ -354,9 +354,9 @@ namespace RallaLin.ViewModels
                 }
             }
 
-            // In Repair mode the page after language selection is skipped when no app is running.
+            // In Uninstall mode the page after language selection is skipped when no app is running.
             // ElementAt throws if the skips run past the end of the list.
-            if (this.BootstrapperApplicationModel.RunMode == LaunchAction.Repair
+            if (this.BootstrapperApplicationModel.RunMode == LaunchAction.Uninstall
                 && (this.CurrentPageViewModel.GetType() == typeof(RallaLinLanguageSelectionViewModel) && !this.IsAppRunning))
             {
                 idx++;

@@ -460,7 +460,7 @@ namespace RallaLin.ViewModels
                     this.BootstrapperApplicationModel.CamDataFolderPath = this.UninstallCamdataCBPath; //set the path here to delete it silently 
                 }
 
-                DirectoryInfo di_CamArchive = new DirectoryInfo(Path.Combine(this.BootstrapperApplicationModel.InstallPath, "CAMarchiv"));
+                DirectoryInfo di_CamArchive = new DirectoryInfo(Path.Combine(this.BootstrapperApplicationModel.InstallPath, "CAMarchive"));
                 if (di_CamArchive.Exists)
                 {
                     this.BootstrapperApplicationModel.LogMessage("InitUninstallPathes() - CAMarchive Folder exists!");
