@@ -43,6 +43,7 @@ namespace RallaLin.Burn
         public IReadOnlyDictionary<string, RequestState> Requests { get { return requests; } }
         public List<string> Executed { get; } = new List<string>();
         public ApplyRestart Restart { get; set; }
+        public int ApplyStatus { get; set; }
         public List<string> Messages { get; } = new List<string>();
         public int? ExitCode { get; private set; }
 
@@ -127,7 +128,7 @@ namespace RallaLin.Burn
                 Application.OnExecutePackageComplete(id, 0, ApplyRestart.None, 0);
             }
             Application.OnExecuteComplete(0);
-            Application.OnApplyComplete(0, Restart);
+            Application.OnApplyComplete(ApplyStatus, Restart);
         }
 
         public void Quit(int exitCode)

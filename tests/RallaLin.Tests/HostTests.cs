@@ -1,5 +1,7 @@
+using System;
+using System.Threading;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
-using RallaLin.Models;
+using RallaLin.Enums;
 using Xunit;
 
 namespace RallaLin.Tests
@@ -7,13 +9,16 @@ namespace RallaLin.Tests
     public class HostTests
     {
         [Fact]
-        public void FactoryCreatesTheApplicationNamedByTheConfig()
+        public void FactoryCreatesTheApplicationThatTheConfigNames()
         {
             var engine = Host.Engine();
+            engine.SetVariable("CompanyDirectory", "Evvovik");
+
             var application = Host.Start(engine, LaunchAction.Uninstall, Display.Full);
 
-            Assert.Same(engine, ((BootstrapperApplication)application).Engine.GetType().GetField("engine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(application.Engine));
+            Assert.IsType<SiBootstrapperApplication>(application);
             Assert.Equal(LaunchAction.Uninstall, application.Command.Action);
+            Assert.Equal("Evvovik", application.Engine.StringVariables["CompanyDirectory"]);
         }
 
         [Fact]
@@ -29,6 +34,47 @@ namespace RallaLin.Tests
             Assert.Equal("{6A1F3C52-0B4D-4E8A-9C1E-2D7F5B3A4C10}", model.BundleProductCode);
             Assert.Equal(PackageState.Absent, model.Packages.Find(p => p.PackageID == "Msi_x64").CurrentState);
             Assert.Equal(PackageState.Present, model.Packages.Find(p => p.PackageID == "Redist").CurrentState);
+            Assert.False(model.IsReinstall || model.IsUpgrade || model.IsUpdate || model.UninstallRequested);
+        }
+
+        [Fact]
+        public void DetectionTellsReinstallUpgradeUpdateAndObsoleteVersions()
+        {
+            var engine = Host.Engine();
+            engine.SetVariable("WixBundleInstalled", 1L);
+            Assert.True(Host.Model(engine).IsReinstall);
+
+            engine = Host.Engine();
+            engine.RelatedBundles.Add(Tuple.Create("{OLD}", RelatedOperation.MajorUpgrade, new Version(5, 1, 0)));
+            Assert.True(Host.Model(engine).IsUpgrade);
+
+            engine = Host.Engine();
+            engine.RelatedBundles.Add(Tuple.Create("{OLD44}", RelatedOperation.None, new Version(4, 4, 3)));
+            var model = Host.Model(engine);
+            Assert.True(model.UninstallRequested);
+            Assert.Equal("{OLD44}", model.UninstallBundleProductCode);
+            Assert.False(model.IsUpdate);
+
+            engine = Host.Engine();
+            engine.SetVariable("WixBundleTag", "Service Pack 1");
+            engine.RelatedBundles.Add(Tuple.Create("{BASE}", RelatedOperation.None, new Version(5, 2, 0)));
+            model = Host.Model(engine);
+            Assert.True(model.IsUpdate);
+            Assert.False(model.UninstallRequested);
+        }
+
+        [Fact]
+        public void LicenceCheckFindsNoDongle()
+        {
+            var model = Host.Model(Host.Engine());
+            model.Product = Products.CEREC;
+
+            // As the wizard's licence page starts it and waits for it.
+            model.CheckLicenseStatus();
+            SpinWait.SpinUntil(() => model.LicenseCheckState == LicenseCheckState.LicensesChecked, 5000);
+
+            Assert.Equal(LicenseCheckState.LicensesChecked, model.LicenseCheckState);
+            Assert.Equal(LicenseCheckResult.NoDongle, model.LicenseCheckResult);
         }
     }
 }
