@@ -64,5 +64,54 @@ namespace RallaLin.Tests
             page.DisclaimerCommand.Execute(false);
             Assert.Equal("disableNext", sent.Last);
         }
+    
+        [Fact]
+        public void ConditionsPageListsRunningProducts()
+        {
+            Host.Model(Host.Engine());
+            var page = new RallaLinConditionsViewModel();
+            var sent = new Notifications();
+            var program = Path.Combine(Host.Folder, "CERECTestApp");
+            File.Copy("/bin/sleep", program, true);
+            using (var running = Process.Start(program, "30"))
+            {
+                try
+                {
+                    page.LoadedCommand.Execute(null);
+                }
+                finally
+                {
+                    running.Kill();
+                }
+            }
+
+            Assert.Contains("CERECTestApp", page.OpenApps);
+            Assert.Equal("hideNext", sent.Last);
+        }
+
+        [Fact]
+        public void UninstallResultDeletesOnlyTheChosenFolders()
+        {
+            var model = Host.Model(Host.Engine(), LaunchAction.Uninstall);
+            var root = Path.Combine(Host.Folder, "Uninstalled");
+            model.InstallRootPath = root;
+            model.InstallPath = Path.Combine(root, "CADCAM", "App");
+            model.DataFolderPath = Path.Combine(model.InstallPath, "Data");
+            model.CamDataFolderPath = Path.Combine(model.InstallPath, "CAMdata");
+            foreach (var folder in new[] { model.DataFolderPath, model.CamDataFolderPath, Path.Combine(model.InstallPath, "Bin"), Path.Combine(model.InstallPath, "Logs") })
+            {
+                Directory.CreateDirectory(folder);
+            }
+            model.DeleteDataFolder = true;
+            model.DeleteCamdataFolder = false;
+            model.DeleteLogsFolder = true;
+
+            new SiUninstallResultViewModel().LoadedCommand.Execute(null);
+
+            Assert.False(Directory.Exists(model.DataFolderPath));
+            Assert.False(Directory.Exists(Path.Combine(model.InstallPath, "Logs")));
+            Assert.False(Directory.Exists(Path.Combine(model.InstallPath, "Bin")));
+            Assert.True(Directory.Exists(model.CamDataFolderPath));
+        }
     }
 }
