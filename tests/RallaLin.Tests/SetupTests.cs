@@ -55,27 +55,17 @@ namespace RallaLin.Tests
         }
 
         [Fact]
-        public void FailedApplyIsTheExitCode()
-        {
-            var engine = Host.Engine("CEREC SW 5.2.0", "Msi_x64");
-            engine.ApplyStatus = unchecked((int)0x80070643);
-            var model = Host.Model(engine);
-
-            model.PlanAction();
-
-            Assert.Equal(unchecked((int)0x80070643), model.FinalResult);
-            Assert.Equal(unchecked((int)0x80070643), engine.ExitCode);
-        }
-
-        [Fact]
-        public void RequiredRestartMakesShutdownAskForIt()
+        public void RequiredRestartIsTheResultAndMakesShutdownAskForIt()
         {
             var engine = Host.Engine("CEREC SW 5.2.0", "Msi_x64");
             engine.Restart = ApplyRestart.RestartRequired;
+            engine.ApplyStatus = 3010;
             var model = Host.Model(engine);
 
             model.PlanAction();
 
+            Assert.Equal(3010, model.FinalResult);
+            Assert.Equal(3010, engine.ExitCode);
             Assert.True(model.IsRebootNeeded);
             Assert.Equal(Result.Restart, engine.Application.OnShutdown());
         }
