@@ -91,13 +91,8 @@ namespace RallaLin.Burn
             }
             foreach (var id in packageIds)
             {
-                PackageState state;
-                if (!PackageStates.TryGetValue(id, out state))
-                {
-                    state = PackageState.Absent;
-                }
                 Application.OnDetectPackageBegin(id);
-                Application.OnDetectPackageComplete(id, 0, state);
+                Application.OnDetectPackageComplete(id, 0, DetectedState(id));
             }
             Application.OnDetectComplete(0);
         }
@@ -111,7 +106,7 @@ namespace RallaLin.Burn
                 var state = DefaultRequest(action);
                 Application.OnPlanPackageBegin(id, ref state);
                 requests[id] = state;
-                Application.OnPlanPackageComplete(id, 0, PackageStates.ContainsKey(id) ? PackageStates[id] : PackageState.Absent, state, ActionState.None, ActionState.None);
+                Application.OnPlanPackageComplete(id, 0, DetectedState(id), state, ActionState.None, ActionState.None);
             }
             Application.OnPlanComplete(0);
         }
@@ -257,6 +252,13 @@ namespace RallaLin.Burn
 
         public void LaunchApprovedExe(IntPtr hwndParent, string approvedExeForElevationId, string arguments, int waitForInputIdleTimeout)
         {
+        }
+
+        /// <summary>A package is Absent unless the engine was told otherwise.</summary>
+        private PackageState DetectedState(string id)
+        {
+            PackageState state;
+            return PackageStates.TryGetValue(id, out state) ? state : PackageState.Absent;
         }
 
         private static RequestState DefaultRequest(LaunchAction action)
