@@ -108,7 +108,7 @@ namespace RallaLin.Models
             EvvovikRegions.Add(new AlsaDexRegionModel("CIV", "384", "Côte d'Ivoire", "Côte d'Ivoire", "Côte d'Ivoire", "Côte d’Ivoire", "Côte d'Ivoire", "Costa d'Avorio"));
             EvvovikRegions.Add(new AlsaDexRegionModel("CMR", "120", "Cameroon", "Cameroon", "Kamerun", "Cameroun", "Camerún", "Camerun"));
             EvvovikRegions.Add(new AlsaDexRegionModel("COD", "180", "Congo (DRC)", "Congo (DRC)", "Kongo, Demokratische Republik", "Congo (République Démocratique du)", "Congo (RDC)", "Repubblica democratica del Congo"));
-            EvvovikRegions.Add(new AlsaDexRegionModel("COG", "178", "Congo", "Congo", "Kongo", "Congo", "República Democrática del Congo", "Congo"));
+            EvvovikRegions.Add(new AlsaDexRegionModel("COG", "178", "Congo", "Congo", "Kongo", "Congo", "Congo", "Congo"));
             EvvovikRegions.Add(new AlsaDexRegionModel("COK", "184", "Cook Islands", "Cook Islands", "Cookinseln", "Cook (Îles)", "Islas Cook", "Isole Cook"));
             EvvovikRegions.Add(new AlsaDexRegionModel("COL", "170", "Colombia", "Colombia", "Kolumbien", "Colombie", "Colombia", "Colombia"));
             EvvovikRegions.Add(new AlsaDexRegionModel("COM", "174", "Comoros", "Comoros", "Komoren", "Comores", "Comoras", "Comore"));

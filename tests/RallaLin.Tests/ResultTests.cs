@@ -63,5 +63,14 @@ namespace RallaLin.Tests
                 Assert.Equal(new[] { "de-DE", "DEU" }, System.Linq.Enumerable.Select(values, v => v.Value));
             }
         }
+
+        [Fact]
+        public void RegionListNamesTheRepublicOfTheCongoInEveryLanguage()
+        {
+            var congo = new SyvoNexModel().EvvovikRegions.Find(r => r.ThreeLetterCode == "COG");
+
+            Assert.Equal(new[] { "Congo", "Congo", "Kongo", "Congo", "Congo", "Congo" },
+                new[] { congo.EnUSName, congo.EnGBName, congo.DeDEName, congo.FrFRName, congo.EsESName, congo.ItITName });
+        }
     }
 }
