@@ -546,35 +546,39 @@ namespace RallaLin.Models
         {
             try
             {
-                RegistryKey rk = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry64);
-                string subkey = string.Empty;
-                switch (Product)
+                using (RegistryKey rk = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry64))
                 {
-                    case Enums.Products.CERECOrtho:
-                        subkey = @"Software\Evvovik Dental Systems\CADCAM\CEREC Ortho\Settings";
-                        break;
-                    case Enums.Products.Calronor:
-                        subkey = @"Software\CALRONOR Dental\CADCAM\MyCrown Design\Settings";
-                        break;
-                    default:
-                        subkey = @"Software\Evvovik Dental Systems\CADCAM\Common\Settings";
-                        break;
-                }
-                if (String.IsNullOrEmpty(subkey))
-                {
-                    return;
-                }
+                    string subkey = string.Empty;
+                    switch (Product)
+                    {
+                        case Enums.Products.CERECOrtho:
+                            subkey = @"Software\Evvovik Dental Systems\CADCAM\CEREC Ortho\Settings";
+                            break;
+                        case Enums.Products.Calronor:
+                            subkey = @"Software\CALRONOR Dental\CADCAM\MyCrown Design\Settings";
+                            break;
+                        default:
+                            subkey = @"Software\Evvovik Dental Systems\CADCAM\Common\Settings";
+                            break;
+                    }
+                    if (String.IsNullOrEmpty(subkey))
+                    {
+                        return;
+                    }
 
-                RegistryKey sk = rk.CreateSubKey(subkey);
-                if (isChecked)
-                {
-                    sk.SetValue("ParticipateSoftwareImprovement", 1, RegistryValueKind.DWord);
+                    using (RegistryKey sk = rk.CreateSubKey(subkey))
+                    {
+                        if (isChecked)
+                        {
+                            sk.SetValue("ParticipateSoftwareImprovement", 1, RegistryValueKind.DWord);
+                        }
+                        else
+                        {
+                            sk.SetValue("ParticipateSoftwareImprovement", 0, RegistryValueKind.DWord);
+                        }
+                        sk.Close();
+                    }
                 }
-                else
-                {
-                    sk.SetValue("ParticipateSoftwareImprovement", 0, RegistryValueKind.DWord);
-                }
-                sk.Close();
             }
             catch { }
         }
@@ -800,10 +804,6 @@ namespace RallaLin.Models
                 LogMessage("Upgrade detected!");
                 this.IsUpgrade = true;
             }
-            else
-            {
-                this.IsUpgrade = false;
-            }
             if (!this.IsReinstall && this.DetectedBundleOperation == RelatedOperation.None)
             {
                 Version minVersion1 = new Version("4.5.0");
@@ -828,10 +828,6 @@ namespace RallaLin.Models
             {
                 LogMessage("Update detected!");
                 this.IsUpdate = true;
-            }
-            else
-            {
-                this.IsUpdate = false;
             }
         }
 
@@ -945,14 +941,16 @@ namespace RallaLin.Models
         {
             try
             {
-                RegistryKey rk = Registry.LocalMachine.OpenSubKey(path);
-                if (rk == null)
+                using (RegistryKey rk = Registry.LocalMachine.OpenSubKey(path))
                 {
-                    return string.Empty;
-                }
-                else
-                {
-                    return rk.GetValue(key).ToString();
+                    if (rk == null)
+                    {
+                        return string.Empty;
+                    }
+                    else
+                    {
+                        return rk.GetValue(key).ToString();
+                    }
                 }
             }
             catch
@@ -976,7 +974,11 @@ namespace RallaLin.Models
 
                 if (args.State != RequestState.None && args.State != RequestState.Absent)
                 {
-                    this.MaxProgress += 1;
+                    // A package of the list is counted below with the state planned for it.
+                    if (!this.Packages.Exists(x => x.PackageID == id))
+                    {
+                        this.MaxProgress += 1;
+                    }
                 }
                 else
                 {
