@@ -285,6 +285,9 @@ namespace RallaLin {
                 // runs.
                 Engine.Quit( appModel.FinalResult );
             } else {
+                // The launcher marker has served its check, so it is removed here as on the UI path.
+                clearLauncherHandle( );
+
                 // Silent path: planning hands control to the engine's callbacks. Quit is not
                 // called here.
                 appModel.PlanAction( );
@@ -502,12 +505,13 @@ namespace RallaLin {
         /// </summary>
         private string GetHKLMRegistryString(string path, string key) {
             try {
-                RegistryKey registryKey = Registry.LocalMachine.OpenSubKey( path );
-                if ( registryKey == null ) {
-                    return string.Empty;
+                using ( RegistryKey registryKey = Registry.LocalMachine.OpenSubKey( path ) ) {
+                    if ( registryKey == null ) {
+                        return string.Empty;
+                    }
+                    string value = registryKey.GetValue( key ).ToString( );
+                    return value;
                 }
-                string value = registryKey.GetValue( key ).ToString( );
-                return value;
             } catch {
                 Engine.Log( LogLevel.Verbose, "GetHKLMRegistryString: ERROR while reading value from registry key" );
                 return string.Empty;
@@ -516,12 +520,13 @@ namespace RallaLin {
 
         private string GetHKCURegistryString(string path, string key) {
             try {
-                RegistryKey registryKey = Registry.CurrentUser.OpenSubKey( path );
-                if ( registryKey == null ) {
-                    return string.Empty;
+                using ( RegistryKey registryKey = Registry.CurrentUser.OpenSubKey( path ) ) {
+                    if ( registryKey == null ) {
+                        return string.Empty;
+                    }
+                    string value = registryKey.GetValue( key ).ToString( );
+                    return value;
                 }
-                string value = registryKey.GetValue( key ).ToString( );
-                return value;
             } catch {
                 Engine.Log( LogLevel.Verbose, "GetHKCURegistryString: ERROR while reading value from registry key" );
                 return string.Empty;

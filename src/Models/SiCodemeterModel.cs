@@ -76,19 +76,22 @@ namespace RallaLin.Models
                         processStartInfo.WorkingDirectory = currentDirInfo.Parent.FullName;
                         
                         //Starting the codemeter redistributable executable
-                        var setupProcess = new Process() { StartInfo = processStartInfo };
-                        AppModel.LogMessage("Starting codemeter runtime installation!");
-                        // IsCodemeterInstalling stays true if Start or WaitForExit throws, because
-                        // the catch below does not reset it.
-                        AppModel.IsCodemeterInstalling = true;
-                        setupProcess.Start();
-                        // This blocks the calling thread until the runtime installer exits.
-                        setupProcess.WaitForExit();
-                        AppModel.IsCodemeterInstalling = false;
+                        using (var setupProcess = new Process() { StartInfo = processStartInfo })
+                        {
+                            AppModel.LogMessage("Starting codemeter runtime installation!");
+                            // The catch below resets IsCodemeterInstalling if Start or WaitForExit
+                            // throws.
+                            AppModel.IsCodemeterInstalling = true;
+                            setupProcess.Start();
+                            // This blocks the calling thread until the runtime installer exits.
+                            setupProcess.WaitForExit();
+                            AppModel.IsCodemeterInstalling = false;
+                        }
                         AppModel.LogMessage("Codemeter runtime installation finished!");
                     }
                     catch (Exception exception)
                     {
+                        AppModel.IsCodemeterInstalling = false;
                         AppModel.LogMessage("Exception while trying to start codemeter runtime setup process! Message: " + exception.Message);
                         return false;
                     }
