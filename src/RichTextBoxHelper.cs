@@ -6,6 +6,9 @@ using System.Windows.Documents;
 
 namespace RallaLin {
 	class RichTextBoxHelper : DependencyObject {
+		// Set while an edit is written back, so the callback keeps the document being edited.
+		private static bool writingBack;
+
 		public static string GetDocumentRtf(DependencyObject obj) {
 			return (string)obj.GetValue(DocumentRtfProperty);
 		}
@@ -21,6 +24,9 @@ namespace RallaLin {
 					{
 						BindsTwoWayByDefault = true,
 						PropertyChangedCallback = (obj, e) => {
+							if (writingBack) {
+								return;
+							}
 							// Only valid on a RichTextBox; any other target throws on this cast.
 							var richTextBox = (RichTextBox)obj;
 
@@ -42,9 +48,12 @@ namespace RallaLin {
 								if (richTextBox.Document == doc) {
 									MemoryStream buffer = new MemoryStream();
 									range.Save(buffer, DataFormats.Rtf);
-									// Writing back re-enters the callback and rebuilds the
-									// document, so each edit replaces the FlowDocument.
-									SetDocumentRtf(richTextBox, Encoding.UTF8.GetString(buffer.ToArray()));
+									writingBack = true;
+									try {
+										SetDocumentRtf(richTextBox, Encoding.UTF8.GetString(buffer.ToArray()));
+									} finally {
+										writingBack = false;
+									}
 								}
 							};
 						}

@@ -899,9 +899,8 @@ namespace RallaLin.ViewModels
             {
                 if (ValidatePath(dlg.SelectedPath))
                 {
-                    // A folder that already has entries is treated like an invalid path.
-                    // Directory.EnumerateFileSystemEntries throws on a folder that cannot be read,
-                    // and nothing here catches that.
+                    // A folder that already has entries, or that cannot be listed, is treated like
+                    // an invalid path.
                     if (false == IsDirectoryEmpty(dlg.SelectedPath))
                     {
                         if (!InvalidInstallPathSelected)
@@ -979,6 +978,9 @@ namespace RallaLin.ViewModels
             else
             {
                 InstallDirectoryPath = savedInstallPath;
+                BootstrapperApplicationModel.InstallPath = savedInstallPath;
+                BootstrapperApplicationModel.InstallRootPath = savedInstallRootPath;
+                BootstrapperApplicationModel.BootstrapperApplication.Engine.StringVariables["InstallPath"] = savedInstallPath;
                 BootstrapperApplicationModel.BootstrapperApplication.Engine.StringVariables["InstallRootPath"] = savedInstallRootPath;
                 BootstrapperApplicationModel.BootstrapperApplication.Engine.StringVariables["INSTALLFOLDER"] = savedInstallRootPath;
                 if (InvalidInstallPathSelected)
@@ -1308,12 +1310,15 @@ namespace RallaLin.ViewModels
         /// Restores the install folder saved at page load. When data folders follow it, each
         /// non-empty one is rederived, and the counter is decremented once for each flag that was
         /// set. The install flag is released after the data folders so that the folders can be
-        /// rebuilt from the restored path. It does not restore the model's InstallRootPath and
-        /// InstallPath properties.
+        /// rebuilt from the restored path. The model's InstallRootPath and InstallPath are restored
+        /// with the engine variables.
         /// </summary>
         private void HandleResetInstallPathCommand()
         {
             InstallDirectoryPath = savedInstallPath;
+            BootstrapperApplicationModel.InstallPath = savedInstallPath;
+            BootstrapperApplicationModel.InstallRootPath = savedInstallRootPath;
+            BootstrapperApplicationModel.BootstrapperApplication.Engine.StringVariables["InstallPath"] = savedInstallPath;
             BootstrapperApplicationModel.BootstrapperApplication.Engine.StringVariables["InstallRootPath"] = savedInstallRootPath;
             BootstrapperApplicationModel.BootstrapperApplication.Engine.StringVariables["INSTALLFOLDER"] = savedInstallRootPath;
             if (IsInstallPathDependent)
@@ -1532,13 +1537,21 @@ namespace RallaLin.ViewModels
         }
 
         /// <summary>
-        /// Stops after the first entry, so large folders are not listed in full.
+        /// Stops after the first entry, so large folders are not listed in full. A folder that
+        /// may not be listed counts as not empty.
         /// </summary>
         private bool IsDirectoryEmpty(string path)
         {
-            using (var directoryEnumerator = Directory.EnumerateFileSystemEntries(path).GetEnumerator())
+            try
             {
-                return !directoryEnumerator.MoveNext();
+                using (var directoryEnumerator = Directory.EnumerateFileSystemEntries(path).GetEnumerator())
+                {
+                    return !directoryEnumerator.MoveNext();
+                }
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
             }
         }
 

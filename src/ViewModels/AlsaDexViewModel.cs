@@ -556,7 +556,7 @@ namespace RallaLin.ViewModels
 
         /// <summary>
         /// Copies *.cfg and *.sets from the old install folder into a temp folder. Any failure ends
-        /// the backup silently, and the uninstall still goes ahead.
+        /// the backup with a log entry, and the uninstall still goes ahead.
         /// </summary>
         private void BackupConfigData()
         {
@@ -586,14 +586,14 @@ namespace RallaLin.ViewModels
                         DirectoryInfo confDataTempPath = new DirectoryInfo(Path.Combine(Path.GetTempPath(), "Evvovik_CADCAM_Configdata"));
                         confDataTempPath.Create();
                         string tempFilePath = Path.Combine(Path.GetTempPath(), "Evvovik_CADCAM_Configdata", mediaFile.Name);
-                        // No overwrite here. A .sets file left from an earlier run throws, which
-                        // ends the loop and skips the remaining files.
-                        mediaFile.CopyTo(tempFilePath);
+                        // Media set files overwrite earlier copies in the temp folder too.
+                        mediaFile.CopyTo(tempFilePath, true);
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                this.BootstrapperApplicationModel.LogMessage("BackupConfigData: ERROR while backing up config data! Message: " + ex.Message);
             }
         }
 

@@ -720,13 +720,20 @@ namespace RallaLin.ViewModels
             {
                 // Directory is locked, wait briefly and try again
                 Thread.Sleep(1);
-                // This retries once after one millisecond. A second failure is not caught here and
-                // propagates out of HandleLoadedCommand.
-                DirectoryInfo di = new DirectoryInfo(bin);
-
-                if (di.Exists)
+                // This retries once after one millisecond. A second failure is logged and the
+                // folder is left in place.
+                try
                 {
-                    di.Delete(true);
+                    DirectoryInfo di = new DirectoryInfo(bin);
+
+                    if (di.Exists)
+                    {
+                        di.Delete(true);
+                    }
+                }
+                catch (IOException ex)
+                {
+                    this.BootstrapperApplicationModel.LogMessage("cleanConnectPortalFolder: ConnectPortal folder could not be removed! Message: " + ex.Message);
                 }
             }
         }

@@ -333,9 +333,8 @@ namespace RallaLin.ViewModels
                 BootstrapperApplicationModel.UninstallRequested = true;
 
                 StepText = string.Empty;
-                // Uses the old-Connect instruction even though the checkbox only appears for
-                // CERECPremium, which shows a different instruction on load.
-                SetupInstruction = VelveBexRes.WELCOME_VM_SETUPDENIED_OLDCONNECT_INSTRUCTION;
+                // The checkbox only appears for CERECPremium, so its load instruction comes back.
+                SetupInstruction = VelveBexRes.WELCOME_VM_SETUPDENIED_CERECPREMIUM44X_INSTRUCTION;
                 SetupWarning = string.Empty;
             }
 
