@@ -117,8 +117,9 @@ namespace RallaLin.ViewModels
         {
             Messenger.Default.Send<NotificationMessage>(new NotificationMessage("hideNext"));
 
-            // Each load appends to OpenApps and never clears it. Every running instance adds its
-            // own entry, and a name that matches more than one test is added once per match.
+            // Each load lists the running products anew. Every running instance adds its own
+            // entry, and a name that matches more than one test is added once.
+            OpenApps.Clear();
             Process[] processlist = Process.GetProcesses();
             foreach (Process process in processlist)
             {
@@ -128,15 +129,15 @@ namespace RallaLin.ViewModels
                 }
                 // This one needs an exact name. The other tests match any process name that
                 // contains the text.
-                if (process.ProcessName.Equals("EvvovikConnect"))
+                else if (process.ProcessName.Equals("EvvovikConnect"))
                 {
                     OpenApps.Add(process.ProcessName);
                 }
-                if (process.ProcessName.Contains("inLab"))
+                else if (process.ProcessName.Contains("inLab"))
                 {
                     OpenApps.Add(process.ProcessName);
                 }
-                if (process.ProcessName.Contains("MyCrown"))
+                else if (process.ProcessName.Contains("MyCrown"))
                 {
                     OpenApps.Add(process.ProcessName);
                 }

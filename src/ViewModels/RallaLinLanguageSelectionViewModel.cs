@@ -156,9 +156,12 @@ namespace RallaLin.ViewModels {
             }
             SetupLanguages.Add(language);
 
-            // Calronor always forces en-GB, even over a matched installed culture. That culture's
-            // IsSelected stays true too, so two entries can be marked selected.
+            // Calronor always forces en-GB, even over a matched installed culture, which is then
+            // no longer marked selected.
             if (BootstrapperApplicationModel.Product == Products.Calronor) {
+                foreach (var setupLanguage in SetupLanguages) {
+                    setupLanguage.IsSelected = false;
+                }
                 englishGB.IsSelected = true;
                 this.BootstrapperApplicationModel.SetupLanguage = englishGB.LanguageCode;
                 VelveBexRes.Culture = CultureInfo.GetCultureInfo("en-GB");

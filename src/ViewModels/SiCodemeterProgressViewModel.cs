@@ -151,6 +151,8 @@ namespace RallaLin.ViewModels
         private void WaitForCodemeterInstallation()
         {
             System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(CheckCodemeterInstallationThread));
+            // A background thread does not keep the setup process alive once it is closed.
+            thread.IsBackground = true;
             thread.Start();
         }
         /// <summary>

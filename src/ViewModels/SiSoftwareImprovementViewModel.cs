@@ -177,35 +177,37 @@ namespace RallaLin.ViewModels {
             try {
                 // Forces the 64-bit view so a 32-bit process reads the same HKCU key the product
                 // uses, rather than a redirected one.
-                RegistryKey key64bit = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry64);
-                var registryPath = string.Empty;
+                using (RegistryKey key64bit = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry64)) {
+                    var registryPath = string.Empty;
 
-                // Products other than the two named ones share the Common settings key.
-                switch (this.BootstrapperApplicationModel.Product) {
-                    case Products.CERECOrtho:
-                        registryPath = "Software\\Evvovik Dental Systems\\CADCAM\\CEREC Ortho\\Settings";
-                        break;
-                    case Products.Calronor:
-                        registryPath = "Software\\CALRONOR Dental\\CADCAM\\MyCrown Design\\Settings";
-                        break;
-                    default:
-                        registryPath = "Software\\Evvovik Dental Systems\\CADCAM\\Common\\Settings";
-                        break;
-                }
-                // OpenSubKey returns null for a missing key. The next call then throws, which
-                // lands in the empty catch and the opt-in default below.
-                RegistryKey softwareImprovementKey = key64bit.OpenSubKey(registryPath);
-                // A value that is present but of another kind skips both returns and falls through
-                // to the default, overwriting it with opt-in.
-                if (softwareImprovementKey.GetValueKind("ParticipateSoftwareImprovement") == RegistryValueKind.DWord) {
-                    // Any positive DWORD counts as opted in. 0 means out. A value read as negative
-                    // also counts as out.
-                    if ((int)softwareImprovementKey.GetValue("ParticipateSoftwareImprovement") > 0) {
-                        AgreementIsChecked = true;
-                        return;
-                    } else {
-                        AgreementIsChecked = false;
-                        return;
+                    // Products other than the two named ones share the Common settings key.
+                    switch (this.BootstrapperApplicationModel.Product) {
+                        case Products.CERECOrtho:
+                            registryPath = "Software\\Evvovik Dental Systems\\CADCAM\\CEREC Ortho\\Settings";
+                            break;
+                        case Products.Calronor:
+                            registryPath = "Software\\CALRONOR Dental\\CADCAM\\MyCrown Design\\Settings";
+                            break;
+                        default:
+                            registryPath = "Software\\Evvovik Dental Systems\\CADCAM\\Common\\Settings";
+                            break;
+                    }
+                    // OpenSubKey returns null for a missing key. The next call then throws, which
+                    // lands in the empty catch and the opt-in default below.
+                    using (RegistryKey softwareImprovementKey = key64bit.OpenSubKey(registryPath)) {
+                        // A value that is present but of another kind skips both returns and falls through
+                        // to the default, overwriting it with opt-in.
+                        if (softwareImprovementKey.GetValueKind("ParticipateSoftwareImprovement") == RegistryValueKind.DWord) {
+                            // Any positive DWORD counts as opted in. 0 means out. A value read as negative
+                            // also counts as out.
+                            if ((int)softwareImprovementKey.GetValue("ParticipateSoftwareImprovement") > 0) {
+                                AgreementIsChecked = true;
+                                return;
+                            } else {
+                                AgreementIsChecked = false;
+                                return;
+                            }
+                        }
                     }
                 }
             } catch {
