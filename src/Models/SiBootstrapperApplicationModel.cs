@@ -576,7 +576,6 @@ namespace RallaLin.Models
                         {
                             sk.SetValue("ParticipateSoftwareImprovement", 0, RegistryValueKind.DWord);
                         }
-                        sk.Close();
                     }
                 }
             }
@@ -963,6 +962,7 @@ namespace RallaLin.Models
         private void SetPackagePlannedState(object sender, PlanPackageBeginEventArgs args)
         {
             string id = args.PackageId;
+            bool isListed = this.Packages.Exists(x => x.PackageID == id);
 
             if (string.Equals("MicrosoftEasyFix51044.msi", id, StringComparison.OrdinalIgnoreCase))
             {
@@ -975,7 +975,7 @@ namespace RallaLin.Models
                 if (args.State != RequestState.None && args.State != RequestState.Absent)
                 {
                     // A package of the list is counted below with the state planned for it.
-                    if (!this.Packages.Exists(x => x.PackageID == id))
+                    if (!isListed)
                     {
                         this.MaxProgress += 1;
                     }
@@ -986,7 +986,7 @@ namespace RallaLin.Models
                 }
             }
 
-            if (this.Packages.Exists(x => x.PackageID == id))
+            if (isListed)
             {
                 SiPackageModel package = this.Packages.FirstOrDefault(x => x.PackageID == id);
                 switch (this.RunMode)
